@@ -78,6 +78,7 @@ public class GameTests : GameTest
             Assert.NotEqual(camera, Obj("Main Camera").transform.position);
             Run("frames 60");
             Assert.Equal(camera, Obj("Main Camera").transform.position);
+            Assert.Equal(1, Get<Image>("BtnLauncher").color.a);
             Assert.Equal(new Vector3(0, -3.9f, 0), Obj("Ball").transform.position);
             Assert.Equal(Enumerable.Range(1, 3).Select(i => i <= 3 - lost ? "life-on" : "life-off"),
                 Enumerable.Range(1, 3).Select(i => Get<Image>("Life-" + i).sprite.name));
