@@ -20,14 +20,17 @@ public class BonusTests : GameTest
 
         Run("trigger RocketRed(Clone) BrickMulti", "frames 2");
         Assert.Null(Obj("ExplosionRed(Clone)"));
+        Vector3 camera = Obj("Main Camera").transform.position;
         Run("touch 360 900", "frames 40", "touch off", "trigger RocketRed(Clone) BrickMulti", "frames 2");
         GameObject explosion = Obj("ExplosionRed(Clone)");
         Assert.NotNull(explosion);
+        Assert.NotEqual(camera, Obj("Main Camera").transform.position);
         Assert.False(ball.isKinematic);
         Assert.Equal(new Vector2(2, 4).normalized * 5, ball.velocity);
         Assert.True(Get<Button>("BtnLauncher").interactable);
         Assert.EndsWith("-d", Get<SpriteRenderer>("BrickMulti").sprite.name);
         Run("frames 30");
+        Assert.Equal(camera, Obj("Main Camera").transform.position);
         Assert.InRange(explosion.GetComponent<CircleCollider2D>().radius, 0.5f, 1.8f);
         Run("frames 40");
         Assert.Null(Obj("ExplosionRed(Clone)"));

@@ -42,10 +42,9 @@ namespace UnityEngine
             copy.name = source.name + "(Clone)";
             copy.transform.localPosition = position ?? source.transform.position;
             copy.transform.localRotation = rotation ?? source.transform.rotation;
-            copy.transform.localScale = source.transform.localScale;
             foreach (var pair in map)
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
-            copy.EnterScene(SceneManager.ActiveData);
+            copy.EnterScene(SceneManager.active);
             EngineLoop.Refresh(copy);
             return (T)map[original];
         }

@@ -31,7 +31,6 @@ namespace UnityEngine.SceneManagement
         internal static SceneData active;
         static SceneData building;
 
-        internal static SceneData ActiveData => active;
         internal static SceneData BuildTarget => building ?? active;
 
         /// <summary>Host only: what the scene of that name holds is made by this builder.</summary>
