@@ -60,11 +60,7 @@ namespace UnityEngine.SceneManagement
                     Debug.LogError("Scene '" + name + "' couldn't be loaded: it is not registered.");
                     continue;
                 }
-                if (mode == LoadSceneMode.Single)
-                {
-                    foreach (SceneData s in loaded.ToList()) Unload(s);
-                    loaded.Clear();
-                }
+                if (mode == LoadSceneMode.Single) UnloadAll();
                 var scene = new SceneData { name = name };
                 building = scene;
                 try { builder(); }
@@ -78,11 +74,16 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        internal static void Unload(SceneData s)
+        /// <summary>Destroys every object of every loaded scene, with OnDisable and OnDestroy.</summary>
+        internal static void UnloadAll()
         {
-            foreach (GameObject root in s.roots.ToList()) EngineLoop.DestroyNow(root);
-            s.isLoaded = false;
-            if (active == s) active = null;
+            foreach (SceneData s in loaded.ToList())
+            {
+                foreach (GameObject root in s.roots.ToList()) EngineLoop.DestroyNow(root);
+                s.isLoaded = false;
+            }
+            loaded.Clear();
+            active = null;
         }
     }
 }
