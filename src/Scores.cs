@@ -20,17 +20,18 @@ public class Scores : MonoBehaviour
 
 	public void ScoreSet(int m_score)
 	{
-		add_score = m_score;
-		StartCoroutine ( "SmoothAddScore" );
+		scores += m_score;
+		add_score += m_score;
+		if (add_score == m_score) StartCoroutine ( "SmoothAddScore" );
 	}
 
 	IEnumerator SmoothAddScore ()
 	{
-	 	for (int i = scores; i <= scores + add_score; i++)
+	 	for (; add_score > 0; add_score--)
 		{
-			gameObject.GetComponent<Text>().text = scr_text + i.ToString("000000");
+			gameObject.GetComponent<Text>().text = scr_text + (scores - add_score).ToString("000000");
 			yield return new WaitForSeconds(0.03f);
 		}
-		scores += add_score;
+		gameObject.GetComponent<Text>().text = scr_text + scores.ToString("000000");
 	}
 }

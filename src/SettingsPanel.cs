@@ -41,6 +41,7 @@ public class SettingsPanel : MonoBehaviour
 
 		cb_Mute = PlayerPrefs.HasKey ("cbMute") ? PlayerPrefs.GetInt("cbMute") : iMuteDefault;
 		checkboxMute.isOn = System.Convert.ToBoolean(cb_Mute);
+		firstStart = false;
 	}
 
 	public void SetMute (bool mute)
@@ -67,15 +68,15 @@ public class SettingsPanel : MonoBehaviour
 
 	public void SetSFXVol (float sfx) 
 	{
+		iSfxVol = (int)sfx;
+		if (iSfxVol == -50) iSfxVol = -80;
+		mainMixer.SetFloat ("SfxVol", iSfxVol);
+		PlayerPrefs.SetInt ("KeySfxVol", iSfxVol);
         if (firstStart)
         {
             firstStart = false;
             return;
         }
-		iSfxVol = (int)sfx;
-		if (iSfxVol == -50) iSfxVol = -80;
-		mainMixer.SetFloat ("SfxVol", iSfxVol);
-		PlayerPrefs.SetInt ("KeySfxVol", iSfxVol);
 		SfxPlay.PlayDelayed(0.5f);
 	}
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -46,11 +47,11 @@ public abstract class GameTest : IDisposable
 
     protected static void PlayLevel(int level = 1) => Run("click BtnStart", "click level" + level, "frames 3");
 
-    /// <summary>Opens the cluster and hits every brick of the level until none is left.</summary>
+    /// <summary>Opens the cluster and hits every brick of the level until none is left, Brick-3 last.</summary>
     protected static void ClearLevel()
     {
         Run("trigger Ball Cluster", "frames 250");
-        foreach (BrickDestroy brick in Obj("Blocks").GetComponentsInChildren<BrickDestroy>(true))
+        foreach (BrickDestroy brick in Obj("Blocks").GetComponentsInChildren<BrickDestroy>(true).OrderBy(b => b.name == "Brick-3"))
             while (brick && brick.GetComponent<Collider2D>().enabled)
                 Run("collide Ball " + brick.name, "frames 40");
         Run("frames 120");

@@ -126,6 +126,16 @@ public class GameTests : GameTest
     }
 
     [Fact]
+    public void OverlappingHitsScoreTheirSum()
+    {
+        PlayLevel();
+        Run("collide Ball BrickMulti", "collide Ball Brick-2");
+        Assert.Equal(19, Get<Scores>("Scores").scores);
+        Run("frames 90");
+        Assert.Equal("Score: 000019", Get<Text>("Scores").text);
+    }
+
+    [Fact]
     public void BrickWithAnEffectLeavesItAndAPlainOneFades()
     {
         PlayLevel();

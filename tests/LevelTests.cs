@@ -10,6 +10,7 @@ public class LevelTests : GameTest
     public void ClearedLevelSavesScoreAndStarsAndNextLoadsTheNextLevel()
     {
         PlayLevel();
+        Run("frames 10"); // so that the last hit, on Brick-3, comes shortly before YouWin's check
         ClearLevel();
         Assert.False(Obj("Ball").activeSelf);
         Assert.True(Obj("MessageYouWin").activeSelf);

@@ -88,6 +88,7 @@ public class MenuTests : GameTest
         Assert.Equal(-30, Get<Slider>("SliderSfx").value);
         Assert.True(Get<Toggle>("ToggleMute").isOn);
         Assert.Equal("Mute", panel.mainMixer.snapshot.name);
+        Assert.Equal(-30, panel.mainMixer.parameters["SfxVol"]);
         Assert.Equal(0, preview.playCount);
 
         Run("slider SliderMusic -50", "slider SliderSfx -10", "toggle ToggleMute off");
@@ -101,6 +102,16 @@ public class MenuTests : GameTest
         Assert.Equal(-80, PlayerPrefs.GetInt("KeyMusicVol"));
         Assert.Equal(-10, PlayerPrefs.GetInt("KeySfxVol"));
         Assert.Equal(0, PlayerPrefs.GetInt("cbMute"));
+    }
+
+    [Fact]
+    public void FirstSfxMoveAfterASavedLevelAtTheSliderStartIsSavedWithAPreview()
+    {
+        PlayerPrefs.SetInt("KeySfxVol", 0);
+        Run("click BtnSetting", "frames 1", "slider SliderSfx -25", "key Escape");
+        PlayerPrefs.FilePath = PlayerPrefs.FilePath;
+        Assert.Equal(-25, PlayerPrefs.GetInt("KeySfxVol"));
+        Assert.Equal(1, Obj("UI_audio").GetComponents<AudioSource>()[1].playCount);
     }
 
     [Fact]
