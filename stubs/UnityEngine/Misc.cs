@@ -10,8 +10,8 @@ namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width { get; set; } = 720;
-        public static int height { get; set; } = 1280;
+        public static int width { get; } = 720;
+        public static int height { get; } = 1280;
     }
 
     /// <summary>An orthographic camera looking down the z axis.</summary>
@@ -32,7 +32,7 @@ namespace UnityEngine
                 c.y + (p.y / Screen.height * 2 - 1) * orthographicSize, c.z + p.z);
         }
 
-        public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0.3f)), new Vector3(0, 0, 1));
+        public Ray ScreenPointToRay(Vector3 p) => new Ray { origin = ScreenToWorldPoint(new Vector3(p.x, p.y, 0.3f)) };
     }
 
     public static class Debug
@@ -88,7 +88,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Values[key] = value.ToString(CultureInfo.InvariantCulture);
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out string v) ? v : defaultValue;
         public static void SetString(string key, string value) => Values[key] = value;
-        public static void DeleteAll() => Values.Clear();
         public static void Save() => File.WriteAllLines(path, Values.Select(p => p.Key + "\t" + p.Value));
     }
 

@@ -67,8 +67,6 @@ namespace UnityEngine
     {
         public Vector2 point;
         public Collider2D collider;
-
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public static class Physics2D

@@ -39,7 +39,6 @@ namespace UnityEngine.Events
         List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToArray()) Guard(() => c(arg0)); }
         internal override UnityEventBase Copy()
         {
