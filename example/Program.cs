@@ -1,7 +1,8 @@
 using System;
 
 /// <summary>
-/// Plays the host: loads "StartGame", then runs one command a line from standard input.
+/// Plays the host: loads "StartGame", then runs one command a line from standard input; the end of
+/// input closes the game.
 /// </summary>
 public static class Program
 {
@@ -11,5 +12,6 @@ public static class Program
         string line;
         while (!UnityEngine.Application.quitRequested && (line = Console.ReadLine()) != null)
             Host.Run(line);
+        if (!UnityEngine.Application.quitRequested) UnityEngine.Application.Quit(); // the player closed the game
     }
 }

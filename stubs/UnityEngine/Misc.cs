@@ -46,9 +46,12 @@ namespace UnityEngine
         /// <summary>Host only: set once the game has asked to quit.</summary>
         public static bool quitRequested { get; set; }
 
+        /// <summary>As the engine does on quit: every scene unloaded (OnDisable, OnDestroy), then PlayerPrefs saved.</summary>
         public static void Quit()
         {
             quitRequested = true;
+            SceneManagement.SceneManager.UnloadAll();
+            PlayerPrefs.Save();
             Console.WriteLine("[quit] the game quits");
         }
     }
