@@ -36,6 +36,13 @@ public static class Scenes
         return go;
     }
 
+    /// <summary>Bricks and bonuses rest at scale 0.5; their colliders are sized for it.</summary>
+    static GameObject Half(GameObject go)
+    {
+        go.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+        return go;
+    }
+
     static Sprite[] Sprites(params string[] names) => names.Select(n => new Sprite { name = n }).ToArray();
 
     static Button Button(string name, Transform parent, params UnityAction[] calls)
@@ -212,7 +219,7 @@ public static class Scenes
     static GameObject RocketButton(string name, Transform canvas, params UnityAction[] calls)
     {
         Button button = Button(name, canvas, calls);
-        Make("Count", button.transform, 0, 0, typeof(Text));
+        Make(name + "Count", button.transform, 0, 0, typeof(Text));
         return button.gameObject;
     }
 
@@ -235,8 +242,8 @@ public static class Scenes
 
     static BrickDestroy Brick(string name, Transform parent, float x, float y)
     {
-        GameObject brick = Make(name, parent, x, y, typeof(BoxCollider2D), typeof(SpriteRenderer));
-        brick.GetComponent<BoxCollider2D>().size = new Vector2(1, 0.5f);
+        GameObject brick = Half(Make(name, parent, x, y, typeof(BoxCollider2D), typeof(SpriteRenderer)));
+        brick.GetComponent<BoxCollider2D>().size = new Vector2(2, 1);
         return brick.AddComponent<BrickDestroy>();
     }
 
@@ -265,16 +272,18 @@ public static class Scenes
         }
 
         foreach (var (color, x) in new[] { ("Red", -2f), ("Green", -1f), ("Blue", 0f) })
-            Sprite("bonus-" + color.ToLower(), blocks.transform, x, 0, typeof(CircleCollider2D), typeof(AudioSource), typeof(Bonus))
-                .With(b => { b.GetComponent<CircleCollider2D>().isTrigger = true; b.GetComponent<Bonus>().BonusColor = color; });
+            Half(Sprite("bonus-" + color.ToLower(), blocks.transform, x, 0, typeof(CircleCollider2D), typeof(AudioSource), typeof(Bonus)))
+                .With(b => { b.GetComponent<CircleCollider2D>().isTrigger = true; b.GetComponent<CircleCollider2D>().radius = 1; b.GetComponent<Bonus>().BonusColor = color; });
         GameObject smallBall = Hidden(Sprite("BallSmall", null, 0, 0, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(ParticleSystem), typeof(BallGenerateSmall))).Asset();
-        var five = Sprite("bonus-five", blocks.transform, 1, 0, typeof(BoxCollider2D), typeof(AudioSource)).AddComponent<BonusFive>();
+        var five = Half(Sprite("bonus-five", blocks.transform, 1, 0, typeof(BoxCollider2D), typeof(AudioSource))).AddComponent<BonusFive>();
         five.GetComponent<BoxCollider2D>().isTrigger = true;
+        five.GetComponent<BoxCollider2D>().size = new Vector2(2, 2);
         five.BallCount = 3;
         five.BallSmallObject = smallBall.GetComponent<BallGenerateSmall>();
         five.iconBallBonus = Sprites("balls-2", "balls-3", "balls-4");
-        Sprite("bonus-gate", blocks.transform, 2, 0, typeof(CircleCollider2D), typeof(AudioSource), typeof(GateCloseOpen))
-            .GetComponent<CircleCollider2D>().isTrigger = true;
+        var gate = Half(Sprite("bonus-gate", blocks.transform, 2, 0, typeof(CircleCollider2D), typeof(AudioSource), typeof(GateCloseOpen))).GetComponent<CircleCollider2D>();
+        gate.isTrigger = true;
+        gate.radius = 1;
 
         GameObject cluster = Make("Cluster", blocks.transform, 1.5f, 1, typeof(CircleCollider2D), typeof(AudioSource));
         GameObject icon = Sprite("ClusterIcon", cluster.transform, 0, 0);
@@ -311,7 +320,9 @@ public static class Scenes
         enabler.rootEnabledObject = hidden;
         enabler.numBricks = 4;
         enabler.timeOut = 0.5f;
-        Sprite("Backdrop", null, 0, 0).AddComponent<SortingLayerObject>().sortingLayerName = SortingLayerObject.LayersEnum.BackgroundColor;
+        var backdrop = Sprite("Backdrop", null, 0, 0).AddComponent<SortingLayerObject>();
+        backdrop.sortingLayerName = SortingLayerObject.LayersEnum.BackgroundColor;
+        backdrop.orderInLayer = -1;
         Make("Label", null, 0, 0, typeof(SortingLayerObject));
     }
 }

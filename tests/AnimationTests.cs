@@ -113,6 +113,7 @@ public class AnimationTests : GameTest
     {
         PlayLevel();
         Assert.Equal("BackgroundColor", Get<SpriteRenderer>("Backdrop").sortingLayerName);
+        Assert.Equal(-1, Get<SpriteRenderer>("Backdrop").sortingOrder);
         Assert.Contains("Label", log.ToString());
     }
 }
