@@ -50,7 +50,7 @@ public static class Host
                 case "toggle": Active(w[1]).GetComponent<Toggle>().isOn = w[2] == "on"; break;
                 case "collide": Contact(w[1], w[2], false); break;
                 case "trigger": Contact(w[1], w[2], true); break;
-                case "show": Show(w[1]); break;
+                case "show": Show(string.Join(" ", w.Skip(1))); break;
                 default: Console.WriteLine("unknown command: " + w[0]); break;
             }
         }
@@ -125,7 +125,7 @@ public static class Host
             {
                 case Text t: parts.Add("text \"" + t.text + "\""); break;
                 case Image i: parts.Add($"image {i.sprite?.name} alpha {i.color.a:F2} fill {i.fillAmount:F3}"); break;
-                case SpriteRenderer s: parts.Add($"sprite {s.sprite?.name} alpha {s.color.a:F2} layer {s.sortingLayerName}"); break;
+                case SpriteRenderer s: parts.Add($"sprite {s.sprite?.name} alpha {s.color.a:F2} layer {s.sortingLayerName} order {s.sortingOrder}"); break;
                 case Button bt: parts.Add("interactable " + bt.interactable); break;
                 case Slider sl: parts.Add("value " + sl.value); break;
                 case Toggle tg: parts.Add("on " + tg.isOn); break;
