@@ -51,20 +51,33 @@ public class AnimationTests : GameTest
         var lost = new GameObject("Lost").AddComponent<MovingFromRandomPos>();
         lost.ReactOnDestroy = true;
         Run("frames 1");
-        Assert.Contains("[error]", log.ToString());
-        Assert.Contains("Lost", log.ToString());
+        Assert.Contains("[error] В GameObject name: Lost - Не указан родительский объект (rootObject)", log.ToString());
     }
 
     [Fact]
-    public void SpinnerCirclerAndTurretTurn()
+    public void SpinnerSpins()
     {
         PlayLevel();
         float spin = Obj("Spinner").transform.rotation.eulerAngles.z;
-        Vector3 circler = Obj("Circler").transform.position;
         Run("frames 30");
         Assert.NotEqual(spin, Obj("Spinner").transform.rotation.eulerAngles.z, 1);
+    }
+
+    [Fact]
+    public void CirclerCirclesItsStartPoint()
+    {
+        PlayLevel();
+        Vector3 circler = Obj("Circler").transform.position;
+        Run("frames 30");
         Assert.NotEqual(circler, Obj("Circler").transform.position);
         Assert.Equal(0.8f, Vector3.Distance(new Vector3(2, -2.2f, 0), Obj("Circler").transform.position), 3);
+    }
+
+    [Fact]
+    public void TurretTurnsTowardTheBall()
+    {
+        PlayLevel();
+        Run("frames 30");
         Vector3 toBall = (Obj("Ball").transform.position - Obj("Turret").transform.position).normalized;
         Assert.Equal(toBall, Obj("Turret").transform.up);
     }
@@ -96,7 +109,7 @@ public class AnimationTests : GameTest
         PlayLevel();
         Transform sparkles = Obj("Sparkles(Clone)").transform;
         Assert.Equal(1, sparkles.GetComponent<ParticleSystem>().playCount);
-        Assert.NotEqual(0, sparkles.position.x + sparkles.position.y);
+        Assert.Contains(Obj("Blocks").GetComponentsInChildren<Collider2D>(), c => Within(c.bounds, sparkles.position, 0.001f) && !Within(c.bounds, sparkles.position, -0.001f));
         float right = -7;
         for (int i = 0; i < 700; i++)
         {
@@ -108,12 +121,15 @@ public class AnimationTests : GameTest
         Assert.Equal(4, sparkles.GetComponent<ParticleSystem>().playCount);
     }
 
+    static bool Within(Bounds b, Vector3 p, float margin) =>
+        p.x >= b.min.x - margin && p.x <= b.max.x + margin && p.y >= b.min.y - margin && p.y <= b.max.y + margin;
+
     [Fact]
     public void SortingLayerIsSetOrItsAbsenceLogged()
     {
         PlayLevel();
         Assert.Equal("BackgroundColor", Get<SpriteRenderer>("Backdrop").sortingLayerName);
         Assert.Equal(-1, Get<SpriteRenderer>("Backdrop").sortingOrder);
-        Assert.Contains("Label", log.ToString());
+        Assert.Contains("У объекта: Label нет компонента", log.ToString());
     }
 }

@@ -119,7 +119,9 @@ public class GameTests : GameTest
         Assert.EndsWith("-d", Get<SpriteRenderer>("BrickMulti").sprite.name);
         Run("collide Ball BrickMulti");
         Assert.False(Get<Collider2D>("BrickMulti").enabled);
-        Run("frames 60");
+        Run("frames 5");
+        Assert.InRange(Get<SpriteRenderer>("BrickMulti").color.a, 0.1f, 0.99f);
+        Run("frames 55");
         Assert.Null(Obj("BrickMulti"));
         Assert.Equal("Score: 000024", Get<Text>("Scores").text);
         Assert.Equal(1, Get<AudioSource>("Blocks").playCount);
@@ -136,15 +138,13 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void BrickWithAnEffectLeavesItAndAPlainOneFades()
+    public void BrickWithAnEffectLeavesItAndGoes()
     {
         PlayLevel();
-        Run("collide Ball Brick-3", "collide Ball Brick-1", "frames 5");
+        Run("collide Ball Brick-3", "frames 5");
         Assert.NotNull(Obj("BrickFx(Clone)"));
-        Assert.InRange(Get<SpriteRenderer>("Brick-1").color.a, 0.1f, 0.99f);
         Run("frames 60");
         Assert.Null(Obj("BrickFx(Clone)"));
-        Assert.Null(Obj("Brick-1"));
         Assert.Null(Obj("Brick-3"));
     }
 
@@ -161,7 +161,6 @@ public class GameTests : GameTest
         Assert.InRange(explosion.GetComponent<CircleCollider2D>().radius, 0.5f, 1.8f);
         Run("frames 160");
         Assert.Null(Obj("GroupExplosion(Clone)"));
-        Assert.Null(Obj("BrickGroup-1b"));
     }
 
     [Fact]

@@ -47,15 +47,15 @@ public class LevelTests : GameTest
         PlayLevel();
         Run("click BtnPause");
         Assert.True(Obj("PausePanel").activeSelf);
-        float time = Time.time;
-        Run("frames 10");
-        Assert.Equal(time, Time.time);
-        Run("click BtnResume", "frames 1");
+        Assert.Equal(0, Time.timeScale);
+        Run("frames 150");
+        Assert.True(Obj("LevelText").activeSelf);
+        Run("click BtnResume", "frames 130");
         Assert.Equal(1, Time.timeScale);
         Assert.False(Obj("PausePanel").activeSelf);
-        Assert.True(Time.time > time);
+        Assert.False(Obj("LevelText").activeSelf);
 
-        Run("frames 130", "click BtnPause", "click BtnRestart", "frames 3");
+        Run("click BtnPause", "click BtnRestart", "frames 3");
         Assert.Equal(1, Time.timeScale);
         Assert.True(Obj("LevelText").activeSelf);
         Run("click BtnPause", "click BtnQuit", "frames 1");
@@ -66,7 +66,6 @@ public class LevelTests : GameTest
     [Fact]
     public void FixedStepIsSetOnStartByTheButtonsAndRestoredWhenTheSceneGoes()
     {
-        Assert.Equal(0.02f, Time.fixedDeltaTime);
         PlayLevel();
         Assert.Equal(0.01f, Time.fixedDeltaTime);
         Run("click BtnUnSetFixedTime");

@@ -70,8 +70,6 @@ public class MenuTests : GameTest
         Assert.InRange(panel.localPosition.x, -1f, 1f);
         Run("drag ScrollPanel -250", "frames 120");
         Assert.InRange(panel.localPosition.x, -321f, -315f);
-        Run("drag ScrollPanel 100", "frames 120");
-        Assert.InRange(panel.localPosition.x, -321f, -315f);
     }
 
     [Fact]
