@@ -37,11 +37,7 @@ public static class Scenes
     }
 
     /// <summary>Bricks and bonuses rest at scale 0.5; their colliders are sized for it.</summary>
-    static GameObject Half(GameObject go)
-    {
-        go.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-        return go;
-    }
+    static GameObject Half(GameObject go) => go.With(g => g.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f));
 
     static Sprite[] Sprites(params string[] names) => names.Select(n => new Sprite { name = n }).ToArray();
 
