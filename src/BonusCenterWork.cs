@@ -75,7 +75,7 @@ public class BonusCenterWork : MonoBehaviour
                 bonusCount = bonusCountThree;
                 break;
         }
-        if (btnBonusUI.activeSelf == false)
+        if (btnBonusUI.activeSelf == false || btnBonusUI.GetComponent<Button>().interactable == false)
         {
             btnBonusUI.SetActive(true);
             btnBonusUI.GetComponent<Button>().interactable = true;
@@ -133,6 +133,6 @@ public class BonusCenterWork : MonoBehaviour
             img_tmpz.color = new Color32(255, 255, 255, (byte)i);
             yield return new WaitForFixedUpdate();
         }
-        btnBonus.SetActive(false); 
+        if (btnBonus.GetComponent<Button>().interactable == false) btnBonus.SetActive(false); 
     }
 }

@@ -38,6 +38,18 @@ public class BonusTests : GameTest
     }
 
     [Fact]
+    public void ABonusCollectedWhileItsButtonFadesOutBringsTheButtonBack()
+    {
+        PlayLevel();
+        Object.Instantiate(Obj("bonus-red"));
+        Run("trigger Ball bonus-red", "frames 30", "click BtnRocketRed", "frames 10", "trigger RocketRed(Clone) bonus-red(Clone)", "frames 100");
+        Assert.True(Obj("BtnRocketRed").activeSelf);
+        Assert.True(Get<Button>("BtnRocketRed").interactable);
+        Assert.True(Get<Image>("BtnRocketRed").color.a > 0.9f);
+        Assert.Equal("1", Obj("BtnRocketRed").GetComponentInChildren<Text>().text);
+    }
+
+    [Fact]
     public void GreenRocketPassesThroughItsCountOfBricks()
     {
         PlayLevel();
