@@ -314,7 +314,6 @@ public static class Scenes
         var enabler = Make("Enabler", null, 0, 0).AddComponent<EnabledAuto>();
         enabler.rootObject = wall.gameObject;
         enabler.rootEnabledObject = hidden;
-        enabler.numBricks = 4;
         enabler.timeOut = 0.5f;
         var backdrop = Sprite("Backdrop", null, 0, 0).AddComponent<SortingLayerObject>();
         backdrop.sortingLayerName = SortingLayerObject.LayersEnum.BackgroundColor;

@@ -38,7 +38,7 @@ public class EnabledAuto : MonoBehaviour {
 			return;
 		}
 		
-		if(rootObject.GetComponentsInChildren<Transform>(true).Length < numBricks) {
+		if(rootObject.GetComponentsInChildren<Transform>(true).Length - 1 < numBricks) {
 			StartCoroutine(TestObject());
 		}
 	}

@@ -94,12 +94,12 @@ public class AnimationTests : GameTest
     }
 
     [Fact]
-    public void EnabledAutoSwitchesItsObjectOnOnceABrickGoes()
+    public void EnabledAutoSwitchesItsObjectOnOnceItsBricksAreGone()
     {
         PlayLevel();
-        Run("frames 120");
+        Run("collide Ball Brick-1", "collide Ball Brick-2", "frames 120");
         Assert.False(Obj("Hidden").activeSelf);
-        Run("collide Ball Brick-2", "frames 120");
+        Run("collide Ball Brick-3", "frames 150");
         Assert.True(Obj("Hidden").activeSelf);
     }
 
