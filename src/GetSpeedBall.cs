@@ -80,12 +80,12 @@ public class GetSpeedBall : MonoBehaviour
         }
 
         // A zero component becomes half the speed, so the ball never moves purely horizontally or
-        // vertically.
+        // vertically. It keeps the ball's direction on that axis, upward after a paddle hit.
         if (xv == 0)
-        { xv = currentSpeedBall / 2; }
+        { xv = Mathf.Sign(rb.velocity.x) * currentSpeedBall / 2; }
 
         if (yv == 0)
-        { yv = currentSpeedBall / 2; }
+        { yv = (col.gameObject.name == "Bita" ? 1 : Mathf.Sign(rb.velocity.y)) * currentSpeedBall / 2; }
 
         // xv and yv give only the direction. The length is always the clamped speed.
         rb.velocity = Mathf.Clamp(currentSpeedBall, minSpeedBall, maxSpeedBall) * new Vector2(xv, yv).normalized;// чтобы мяч не достигал отметки ,=0
