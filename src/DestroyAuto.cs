@@ -62,6 +62,7 @@ public class DestroyAuto : MonoBehaviour {
 	
 	IEnumerator StartHideAndDestroy() 
 	{
+		CancelInvoke ("СheckCountObjects");
 		yield return new WaitForSeconds (timeOut);
 		
 		foreach (var col in GetComponentsInChildren<Collider2D>(true)) {
