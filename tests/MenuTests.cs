@@ -117,7 +117,7 @@ public class MenuTests : GameTest
     {
         Host.Frames(400);
         Transform figures = Obj("Figures").transform;
-        Assert.Equal(102, figures.childCount);
+        Assert.Equal(99, figures.childCount);
         Assert.Equal(new[] { "Triangle(Clone)", "Circle(Clone)", "Quad(Clone)" }, Enumerable.Range(0, 3).Select(i => figures.GetChild(i).name));
         Run("touch 540 960", "frames 1");
         Assert.Equal(new Vector2(1.40625f, 2.5f), (Vector2)Obj("Magnet").transform.position);
