@@ -4,7 +4,7 @@ using System.Collections;
 //--------------------------------------------------------------------
 // Скрипт уничтоения
 // если в AutoDestroyOffScreen  = true  - то происходит удаление, если
-// объект выходит за границы видимости (проверка в СheckCountObjects())
+// объект выходит за границы видимости (проверка в CheckCountObjects())
 // если AutoDestroyOffScreen  = false - то проверяется коичество кирпичиков
 // в (родительском объекте rootObject), если они закончились(или их ровно numBricks)
 // то вызывается скрипт плавного исчезовения (coroutine SpriteTransparencyOFF) и удаляется 
@@ -27,10 +27,10 @@ public class DestroyAuto : MonoBehaviour {
 	bool isBonus = false;
 	
 	void Start () {
-		InvokeRepeating ("СheckCountObjects", 0.0f, 3.0f);
+		InvokeRepeating ("CheckCountObjects", 0.0f, 3.0f);
 	}
 
-	void СheckCountObjects()
+	void CheckCountObjects()
 	{
 		if (AutoDestroyOffScreen) {
 				// удалить если уже стало не видно (находится за границей сцены)
@@ -62,7 +62,7 @@ public class DestroyAuto : MonoBehaviour {
 	
 	IEnumerator StartHideAndDestroy() 
 	{
-		CancelInvoke ("СheckCountObjects");
+		CancelInvoke ("CheckCountObjects");
 		yield return new WaitForSeconds (timeOut);
 		
 		foreach (var col in GetComponentsInChildren<Collider2D>(true)) {

@@ -23,10 +23,10 @@ public class EnabledAuto : MonoBehaviour {
 	}
 
 	void Start () {
-		InvokeRepeating ("СheckCountObjects", 0.0f, 1.0f);
+		InvokeRepeating ("CheckCountObjects", 0.0f, 1.0f);
 	}
 	
-	void СheckCountObjects()
+	void CheckCountObjects()
 	{
 		if ((rootEnabledObject == null)) {
 			Destroy (this);

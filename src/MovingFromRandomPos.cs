@@ -45,12 +45,12 @@ public class MovingFromRandomPos : MonoBehaviour
 	   if (ReactOnDestroy)
 	   {
 		if (rootObject == null) { Debug.LogError("В GameObject name: " + gameObject.name + " - Не указан родительский объект (rootObject)"); return; }
-		InvokeRepeating("СheckCountBricks", 0, 3);
+		InvokeRepeating("CheckCountBricks", 0, 3);
 	   }
 	    else { StartCoroutine(ExpandAnimate(TimeStartMoving)); }
 	}
 	
-	void СheckCountBricks()
+	void CheckCountBricks()
 	{
 	  if (rootObject == null) { StartCoroutine(ExpandAnimate(TimeStartMoving)); return;}
 	  
