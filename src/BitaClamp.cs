@@ -90,14 +90,14 @@ public class BitaClamp : MonoBehaviour {
 				btn.color = new Color32(255, 255, 255, (byte)i);
 				yield return new WaitForFixedUpdate();
 			}
-			btn.color = new Color32(255, 255, 255, (byte)0);
+			btn.color = new Color32(255, 255, 255, 0);
 
 		} else {
 			for(int i=0; i <= 255; i+=10) {
 				btn.color = new Color32(255, 255, 255, (byte)i);
 				yield return new WaitForFixedUpdate();
 			}
-			btn.color = new Color32(255, 255, 255, (byte)255);
+			btn.color = new Color32(255, 255, 255, 255);
 
 		}
 

@@ -38,8 +38,8 @@ public class BonusFive : MonoBehaviour
         switch (BallCount)
 		{
 			case 2:
-				ballCreate[0] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity) as BallGenerateSmall;
-				ballCreate[1] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity) as BallGenerateSmall;
+				ballCreate[0] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity);
+				ballCreate[1] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity);
 				GetComponent<SpriteRenderer>().sprite = iconBallBonus[0];
 				ballCreate[0].velocity_direction = new Vector2 (-BallSpeed, BallSpeed);
 				ballCreate[0].collisionForAutoDestruct = CollisionAutoDestroy;
@@ -48,9 +48,9 @@ public class BonusFive : MonoBehaviour
 				ballCreate[1].collisionForAutoDestruct = CollisionAutoDestroy;
 			break;
 			case 3:
-				ballCreate[0] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity) as BallGenerateSmall;
-				ballCreate[1] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity) as BallGenerateSmall;
-				ballCreate[2] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity) as BallGenerateSmall;
+				ballCreate[0] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity);
+				ballCreate[1] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity);
+				ballCreate[2] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity);
 				GetComponent<SpriteRenderer>().sprite = iconBallBonus[1];
 				ballCreate[0].velocity_direction = new Vector2 (-BallSpeed, BallSpeed);
 				ballCreate[0].collisionForAutoDestruct = CollisionAutoDestroy;
@@ -62,10 +62,10 @@ public class BonusFive : MonoBehaviour
 				ballCreate[2].collisionForAutoDestruct = CollisionAutoDestroy;
 			break;
 			case 4:
-				ballCreate[0] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity) as BallGenerateSmall;
-				ballCreate[1] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity) as BallGenerateSmall;
-				ballCreate[2] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity) as BallGenerateSmall;
-				ballCreate[3] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity) as BallGenerateSmall;
+				ballCreate[0] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity);
+				ballCreate[1] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity);
+				ballCreate[2] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity);
+				ballCreate[3] = Instantiate (BallSmallObject, startBallPos, Quaternion.identity);
 				GetComponent<SpriteRenderer>().sprite = iconBallBonus[2];
 				ballCreate[0].velocity_direction = new Vector2 (-BallSpeed, BallSpeed);
 				ballCreate[0].collisionForAutoDestruct = CollisionAutoDestroy;

@@ -134,7 +134,7 @@ public class BrickDestroy : MonoBehaviour {
 						return;
 					}
 					ManagerGroupDestroyer.GroupDestroyerNum[GroupNumberDestroy] = GroupNumberDestroy;
-					prefabCreated = Instantiate(GroupExplosion, transform.position, Quaternion.identity) as GameObject;
+					prefabCreated = Instantiate(GroupExplosion, transform.position, Quaternion.identity);
 					prefabCreated.layer = LayerMask.NameToLayer("GDestroy-" + GroupNumberDestroy);
 					if(objNameCollision == "Rocket"){
 						StartCoroutine(ShortPause(3));
@@ -179,7 +179,7 @@ public class BrickDestroy : MonoBehaviour {
 						return;
 					}
 					ManagerGroupDestroyer.GroupDestroyerNum[GroupNumberDestroy] = GroupNumberDestroy;
-					prefabCreated = Instantiate(GroupExplosion, transform.position, Quaternion.identity) as GameObject;
+					prefabCreated = Instantiate(GroupExplosion, transform.position, Quaternion.identity);
 					prefabCreated.layer = LayerMask.NameToLayer("GDestroy-" + GroupNumberDestroy);
 				} else {
 				// для обычных кирпичиков звуковой эффект
@@ -235,7 +235,7 @@ public class BrickDestroy : MonoBehaviour {
 	IEnumerator DestroyBrick()
 	{
 		if(FX_Explosion) {
-			var fx = (GameObject)Instantiate(FX_Explosion, transform.position,transform.rotation);
+			var fx = Instantiate(FX_Explosion, transform.position,transform.rotation);
 			Destroy(fx, 1);
 		}else {
 			for(int i = 255; i >= 0; i-=8) {

@@ -50,15 +50,15 @@ public class MagnetBrick : MonoBehaviour
             yield return new WaitForSeconds(.03f); 
             yield return null;
 
-            (Instantiate(triangle, new Vector3(Random.Range(-.5f, .5f), 6 + Random.Range(-.5f, .5f), 3f), Quaternion.identity) as GameObject).transform.SetParent(ParentForFigures.transform,false);
+            Instantiate(triangle, new Vector3(Random.Range(-.5f, .5f), 6 + Random.Range(-.5f, .5f), 3f), Quaternion.identity).transform.SetParent(ParentForFigures.transform,false);
 
             yield return new WaitForSeconds(.03f);
             yield return null;
-            (Instantiate(circle, new Vector3(Random.Range(-.5f, .5f), 6 + Random.Range(-.5f, .5f), 3f), Quaternion.identity) as GameObject).transform.SetParent(ParentForFigures.transform, false);
+            Instantiate(circle, new Vector3(Random.Range(-.5f, .5f), 6 + Random.Range(-.5f, .5f), 3f), Quaternion.identity).transform.SetParent(ParentForFigures.transform, false);
 
             yield return new WaitForSeconds(.03f);
             yield return null;
-            (Instantiate(quad, new Vector3(Random.Range(-.5f, .5f), 6 + Random.Range(-.5f, .5f), 3f), Quaternion.identity) as GameObject).transform.SetParent(ParentForFigures.transform, false);
+            Instantiate(quad, new Vector3(Random.Range(-.5f, .5f), 6 + Random.Range(-.5f, .5f), 3f), Quaternion.identity).transform.SetParent(ParentForFigures.transform, false);
         }
     }
 }
