@@ -3,12 +3,12 @@ using UnityEngine;
 
 public class BonusFive : MonoBehaviour
 {
-	[RangeAttribute(2, 4)]
+	[Range(2, 4)]
     public int BallCount = 2;
-	[RangeAttribute(3, 7)]
+	[Range(3, 7)]
     public int BallSpeed = 3;
 	public string a = "Сколько мячей бонус должен сгенерировать";
-	[RangeAttribute(3, 100)]
+	[Range(3, 100)]
 	public int CollisionAutoDestroy = 9;
 	public string b = "Количество ударов мячом, после чего он уничтожится";
 	public string a1 = "Кол-во мячей автоматически меняет иконку бонуса";
@@ -146,11 +146,11 @@ public class BonusFive : MonoBehaviour
         
         while (true)
 		{
-			yield return new WaitForSeconds(UnityEngine.Random.Range(4, 8)); // через какое время - случайное число
+			yield return new WaitForSeconds(Random.Range(4, 8)); // через какое время - случайное число
 			bonus_pos = transform.position;
 			for (int i = 0; i <= 20; i++)
 			{
-				transform.position = bonus_pos + new Vector3(UnityEngine.Random.Range(-impulseTremor, impulseTremor), UnityEngine.Random.Range(-impulseTremor, impulseTremor), 0);
+				transform.position = bonus_pos + new Vector3(Random.Range(-impulseTremor, impulseTremor), Random.Range(-impulseTremor, impulseTremor), 0);
 				yield return new WaitForFixedUpdate();
 			}
 			transform.position = bonus_pos;

@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class ExitGame : MonoBehaviour
 {
-    public UnityEngine.GameObject msgExitGame;
-    public UnityEngine.GameObject msgSettingPanel;
-    public UnityEngine.GameObject levelSelect;
-    public UnityEngine.GameObject btnStart;
-    public UnityEngine.GameObject btnSetting;
-    public UnityEngine.GameObject figureShow;
+    public GameObject msgExitGame;
+    public GameObject msgSettingPanel;
+    public GameObject levelSelect;
+    public GameObject btnStart;
+    public GameObject btnSetting;
+    public GameObject figureShow;
 
     RectTransform rt;
 

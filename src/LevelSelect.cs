@@ -64,7 +64,7 @@ public class LevelSelect : MonoBehaviour
         GridForLevels = new GameObject[n_Levels / NumberLevel + 1]; //узнаем кол-во панелей по кол-ву детей на 1 панель и общее кол-во детей
         for (int i = 0; i <= n_Levels / NumberLevel; i++)
         {
-            GridForLevels[i] = UnityEngine.Object.Instantiate(prefab_Grid); //призводство клонов (gridforlevels-из грида) + 1 - чтобы не попадало исключения (т.к. стоит <= длина стоит, а отсчет от 0 идет)
+            GridForLevels[i] = Instantiate(prefab_Grid); //призводство клонов (gridforlevels-из грида) + 1 - чтобы не попадало исключения (т.к. стоит <= длина стоит, а отсчет от 0 идет)
             //индекс * кол-во гридов - это современный эквивалент, что даст для следующей панельки растояние (320 получается между панелями)
             GridForLevels[i].GetComponent<RectTransform>().position = new Vector2((i * GridDistance), 0);
             GridForLevels[i].name = "Levels-" + (i + 1); //присваиваем имя панели (для примера)
@@ -86,7 +86,7 @@ public class LevelSelect : MonoBehaviour
         for (int i = 0; i <= n_Levels - 1; i++)
         {
             numLevel = i + 1; //запоминаем уровень для него
-            btnLevel[i] = UnityEngine.Object.Instantiate(prefab_LevelBtn); //создаем кнопку, нужен тип GameObject , см. переменную btnLevel
+            btnLevel[i] = Instantiate(prefab_LevelBtn); //создаем кнопку, нужен тип GameObject , см. переменную btnLevel
             // Button i goes on page i / NumberLevel, so level 25 (i = 24) is the first button of
             // the second page.
             btnLevel[i].transform.SetParent(GridForLevels[i / NumberLevel].transform, false); //делаем кнопку данной панели (2 параметром разница между месту под объект полученный позиции и реальным положением значений на панели)
