@@ -36,8 +36,7 @@ public class BonusCenterWork : MonoBehaviour
     public void Awake()
     {
         // обьект BonusTimerYellow отвечает за яркость в бонусной зоне
-        Image img = BonusTimerYellow.GetComponent<Image>();
-        img.color = new Color32(255, 255, 255, 000);
+        BonusTimerYellow.GetComponent<Image>().color = new Color32(255, 255, 255, 000);
         GateLeft.position = new Vector3(-6.0f, GateLeft.position.y, GateLeft.position.z);
         GateRight.position = new Vector3(6.0f, GateRight.position.y, GateRight.position.z);
         GateStatusCloseOpen = false;

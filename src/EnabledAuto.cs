@@ -28,7 +28,7 @@ public class EnabledAuto : MonoBehaviour {
 	
 	void CheckCountObjects()
 	{
-		if ((rootEnabledObject == null)) {
+		if (rootEnabledObject == null) {
 			Destroy (this);
 			return;
 		}

@@ -93,8 +93,7 @@ public class GateCloseOpen : MonoBehaviour
 
 	IEnumerator BonusTimerTikTak ()
 	{
-		int a = 160;
-		for (int i = 0; i < a; i++)
+		for (int i = 0; i < 160; i++)
 		{
 			img_timer.color = new Color32(255, 255, 255, (byte)i);
 			yield return new WaitForFixedUpdate ();

@@ -113,7 +113,7 @@ public class MovingCycled : MonoBehaviour
 			  {
 			   while (Vector3.Distance(transform.position, OrigObjPos) > 0.005f)
 			    {
-				 transform.position = Vector3.Lerp(transform.position, OrigObjPos, (Time.deltaTime * movingSpeed));;
+				 transform.position = Vector3.Lerp(transform.position, OrigObjPos, (Time.deltaTime * movingSpeed));
 				 yield return new WaitForFixedUpdate();
 				}
 			  }
@@ -133,7 +133,7 @@ public class MovingCycled : MonoBehaviour
 	IEnumerator SpriteTransparencyOFF(SpriteRenderer spr)
 	{
 	 float r = spr.color.r; float g = spr.color.g; float b = spr.color.b;
-      for (float i=1;i>= 0;i-= 0f+0.03f) // Можно 0.01f но медленнее
+      for (float i=1;i>= 0;i-= 0.03f) // Можно 0.01f но медленнее
 	  {
 	   if (spr) { spr.color = new Color (r, g, b, i);  }
        yield return new WaitForFixedUpdate();
@@ -144,7 +144,7 @@ public class MovingCycled : MonoBehaviour
 	IEnumerator SpriteTransparencyON(SpriteRenderer spr)
 	{
 	 float r = spr.color.r; float g = spr.color.g; float b = spr.color.b;
-      for (float i=0;i <= 1;i+= 0f+0.03f)
+      for (float i=0;i <= 1;i+= 0.03f)
 	  {
 	   if (spr) { spr.color = new Color (r, g, b, i);  }
        yield return new WaitForFixedUpdate();
