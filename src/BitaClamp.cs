@@ -26,8 +26,8 @@ public class BitaClamp : MonoBehaviour {
 	
 		float height = Camera.main.orthographicSize;
 		float width = height * Screen.width / Screen.height;
-		float size_centerY = GetComponent<BoxCollider2D>().bounds.extents.x;
-		borderClamp = width - size_centerY;
+		float halfWidth = GetComponent<BoxCollider2D>().bounds.extents.x;
+		borderClamp = width - halfWidth;
 	}
 
 	public void btnLauncherBall() {

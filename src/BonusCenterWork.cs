@@ -126,10 +126,10 @@ public class BonusCenterWork : MonoBehaviour
     
     private IEnumerator BonusSmoothFadeInVisible(GameObject btnBonus)
     {
-        Image img_tmpz = btnBonus.GetComponent<Image>();
+        Image img_tmp = btnBonus.GetComponent<Image>();
         for (int i=252; i>3; i-=3)
         {
-            img_tmpz.color = new Color32(255, 255, 255, (byte)i);
+            img_tmp.color = new Color32(255, 255, 255, (byte)i);
             yield return new WaitForFixedUpdate();
         }
         if (btnBonus.GetComponent<Button>().interactable == false) btnBonus.SetActive(false); 

@@ -39,11 +39,11 @@ public class EnabledAuto : MonoBehaviour {
 		}
 		
 		if(rootObject.GetComponentsInChildren<Transform>(true).Length - 1 < numBricks) {
-			StartCoroutine(TestObject());
+			StartCoroutine(EnableAfterTimeOut());
 		}
 	}
 	
-	IEnumerator TestObject() 
+	IEnumerator EnableAfterTimeOut() 
 	{
 		yield return new WaitForSeconds (timeOut);
 		rootEnabledObject.SetActive(true);

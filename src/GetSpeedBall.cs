@@ -68,13 +68,13 @@ public class GetSpeedBall : MonoBehaviour
         if (col.gameObject.name == "Bita")// если бита
         {
             var bita = col.transform; // если столкновение было с объектом биты, то получаем биту
-            var position = transform.position.x - bita.position.x;
+            var offset = transform.position.x - bita.position.x;
 
             // Hits more than 0.4 from the paddle centre aim the ball by offset, for example 0.6 to
             // the right gives xv 1.8, and the vertical part is forced upward.
-            if (Mathf.Abs(position) > .4f)
+            if (Mathf.Abs(offset) > .4f)
             {
-                xv = position * 3; // направление зависит от точки удара по бите
+                xv = offset * 3; // направление зависит от точки удара по бите
                 yv = Mathf.Abs(yv); //чтобы было по модулю положительное число, не зависимо от тона, исправляет будущую ошибку
             }
         }

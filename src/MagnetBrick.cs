@@ -41,10 +41,10 @@ public class MagnetBrick : MonoBehaviour
 
     private IEnumerator GenerateFigure()
     {
-        // The loop runs z times: 100 / 3 = 33 gives 33 rounds, or 99 figures.
-        int z = generateAllsFigure / 3; //получаем треть от всего кол-ва фигур
+        // With 100 figures the loop runs 100 / 3 = 33 rounds, or 99 figures.
+        int rounds = generateAllsFigure / 3; //получаем треть от всего кол-ва фигур
 
-        for (int i = 0; i < z; i++)
+        for (int i = 0; i < rounds; i++)
         {
             // Waits about 0.03 s plus at least one frame between spawns.
             yield return new WaitForSeconds(.03f); 

@@ -62,11 +62,11 @@ public class MovingCycled : MonoBehaviour
 	{
 	  while (true)
 	   {
-		float mm = 1.5f;// Частичное увеличение экрана - чтобы случайные координаты отличались от тех, что в центре экрана. Если нужно, то можно удалить эту переменную
+		float screenScale = 1.5f;// Частичное увеличение экрана - чтобы случайные координаты отличались от тех, что в центре экрана. Если нужно, то можно удалить эту переменную
 		
-		walls[0]= new Vector3(-4 * mm, Random.Range(0f, 5.6f * mm), 0); // случайная (на левой стороне) координата
-		walls[1]= new Vector3(Random.Range(-4 * mm, 4 * mm), 7.5f * mm, 0); // случайная (вверху) координата
-		walls[2]= new Vector3(4 * mm, Random.Range(0f, 5.6f * mm), 0); // случайная (на правой стороне) координата
+		walls[0]= new Vector3(-4 * screenScale, Random.Range(0f, 5.6f * screenScale), 0); // случайная (на левой стороне) координата
+		walls[1]= new Vector3(Random.Range(-4 * screenScale, 4 * screenScale), 7.5f * screenScale, 0); // случайная (вверху) координата
+		walls[2]= new Vector3(4 * screenScale, Random.Range(0f, 5.6f * screenScale), 0); // случайная (на правой стороне) координата
 		RandomPos = walls[Random.Range(0, 3)]; // выбор координаты на любой из 3-ех сторон 
 		
 		// Если есть цель, то движение до цели

@@ -33,10 +33,10 @@ public class MovingFromRandomPos : MonoBehaviour
 	 OrigObjPos = transform.position;
 	   if (GetComponent<Collider2D>()) { GetComponent<Collider2D>().enabled = false; }
 	 
-	    float mm = 1.5f;
-	    walls[0]= new Vector3(-4 * mm, Random.Range(0f, 5.6f * mm), 0);
-		walls[1]= new Vector3(Random.Range(-4 * mm, 4 * mm), 7.5f * mm, 0);
-		walls[2]= new Vector3(4 * mm, Random.Range(0f, 5.6f * mm), 0);
+	    float screenScale = 1.5f;
+	    walls[0]= new Vector3(-4 * screenScale, Random.Range(0f, 5.6f * screenScale), 0);
+		walls[1]= new Vector3(Random.Range(-4 * screenScale, 4 * screenScale), 7.5f * screenScale, 0);
+		walls[2]= new Vector3(4 * screenScale, Random.Range(0f, 5.6f * screenScale), 0);
 		RandomStartPos = walls[Random.Range(0, 3)];
 	 
 	   if (fromTarget) { transform.position = fromTarget.position;} 
@@ -57,7 +57,7 @@ public class MovingFromRandomPos : MonoBehaviour
 	   // Проверка наличия бонусов в родительском объекте
 	   trf = rootObject.GetComponentsInChildren<Transform>(true);
 		isBonus = false;
-	    foreach (Transform count in trf) { if (count.gameObject.name.StartsWith("bonus-")) { isBonus = true; break; } }
+	    foreach (Transform child in trf) { if (child.gameObject.name.StartsWith("bonus-")) { isBonus = true; break; } }
 		
 	      if (rootObject.GetComponentsInChildren<BrickDestroy>(true).Length < numBricks && !isBonus) // если детей стало меньше на указанное кол-во, запускается движение сюда
 		   {
