@@ -167,7 +167,8 @@ public class ExpandBricks : MonoBehaviour
         }
 
         //выполняем плавное перемещение детей из точки to в позиции from
-        while (Vector3.Distance(t_bricks[Mathf.Clamp(num_childs - 1, 0, 3)].position, v_bricks[Mathf.Clamp(num_childs - 1, 0, 3)]) > 0.005f)//тот самый 4ый кубик (или последний, если их меньше), если он был близок, то остальные тоже близки
+        int watched = Mathf.Clamp(num_childs - 1, 0, 3);
+        while (Vector3.Distance(t_bricks[watched].position, v_bricks[watched]) > 0.005f)//тот самый 4ый кубик (или последний, если их меньше), если он был близок, то остальные тоже близки
         {
             for (int i = 0; i < num_childs; i++) //выполняем перебор всех детей из массива
             {
